@@ -11,6 +11,12 @@ namespace TroubleMaker.Client.Commands
         
         internal override void onCommand(string[] args)
         {
+            if (args.Length < 1)
+            {
+                Plugin.GetLogger().LogError("Not enough arguments");
+                return;
+            }
+
             if (!System.Single.TryParse(args[0], out float amount))
             {
                 Plugin.GetLogger().LogError($"Amount ({args[0]}) is not a number");

@@ -11,6 +11,12 @@ namespace TroubleMaker.Client.Commands
         
         internal override void onCommand(string[] args)
         {
+            if (args.Length < 1)
+            {
+                Plugin.GetLogger().LogError("Not enough arguments");
+                return;
+            }
+
             // The number is cast straight to the message type: 1 for top left, 2 for center, as
             // the log text says.
             if (!System.Int32.TryParse(args[0], out int type))

@@ -13,6 +13,12 @@ namespace TroubleMaker.Client.Commands
         {
             var player = Player.m_localPlayer;
 
+            if (args.Length < 2)
+            {
+                Plugin.GetLogger().LogError("Not enough arguments");
+                return;
+            }
+
             if (!System.Single.TryParse(args[1], out float result))
             {
                 Plugin.GetLogger().LogError($"Value ({args[1]}) is not a number");

@@ -4,13 +4,19 @@ using UnityEngine;
 namespace TroubleMaker.Client.Commands
 {
     /// <summary>
-    /// Arguments: an angle in degrees, then a type. Both must be numbers before the wind is reset.
+    /// Arguments: an angle in degrees, then a type. Both must be numbers before the debug wind is set
+    /// to that angle, with the type as its intensity.
     /// </summary>
     internal class WindCommand : AbstractCommand
     {
         
         internal override void onCommand(string[] args)
         {
+            if (args.Length < 2)
+            {
+                Plugin.GetLogger().LogError("Not enough arguments");
+                return;
+            }
 
             if (!float.TryParse(args[0], out float angleF))
             {
@@ -30,7 +36,7 @@ namespace TroubleMaker.Client.Commands
             float x = Mathf.Sin(deg * angleF);
             float y = Mathf.Cos(deg * angleF);
 
-            EnvMan.instance.ResetDebugWind();
+            EnvMan.instance.SetDebugWind(angleF, type);
         }
     }
 }

@@ -278,11 +278,6 @@ public class EnvMan
         m_debugWindAngle = angle;
         m_debugWindIntensity = intensity;
     }
-
-    public void ResetDebugWind()
-    {
-        m_debugWind = false;
-    }
 }
 
 public class Game

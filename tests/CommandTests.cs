@@ -176,6 +176,7 @@ public class CommandTests
         Assert.Equal(100, World.Player.GetHealth());
         Run("troublemaker heal -30");
         Assert.Equal(70, World.Player.GetHealth());
+        Assert.Contains("Not enough arguments", Run("troublemaker heal"));
     }
 
     [Fact]
@@ -193,6 +194,7 @@ public class CommandTests
     public void MessageShowsTheTextWithThePlayerNameAndType()
     {
         Assert.Contains("[HUD Center] Hello Ragnar !", Run("troublemaker message 2 Hello {player_name} !"));
+        Assert.Contains("Not enough arguments", Run("troublemaker message"));
     }
 
     [Fact]
@@ -236,13 +238,17 @@ public class CommandTests
     }
 
     [Fact]
-    public void WindResetsTheDebugWindOnlyForANumericAngle()
+    public void WindSetsTheDebugWindOnlyForANumericAngleAndType()
     {
-        Run("troublemaker wind x 1");
-        Assert.True(EnvMan.instance.m_debugWind);
-
-        Run("troublemaker wind 45 1");
+        EnvMan.instance.m_debugWind = false;
+        Assert.Contains("Angle (x) is not a number", Run("troublemaker wind x 1"));
+        Assert.Contains("Not enough arguments", Run("troublemaker wind 90"));
         Assert.False(EnvMan.instance.m_debugWind);
+
+        Run("troublemaker wind 90 0.5");
+        Assert.True(EnvMan.instance.m_debugWind);
+        Assert.Equal(90, EnvMan.instance.m_debugWindAngle);
+        Assert.Equal(0.5f, EnvMan.instance.m_debugWindIntensity);
     }
 
     [Fact]
