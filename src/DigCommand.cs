@@ -14,7 +14,7 @@ namespace TroubleMaker.Client.Commands
         {
             // Defaults used when only depth is given: radius 1 and four ring points.
             float radius = 1;
-            int depth = 4;
+            int points = 4;
             if (args.Length < 1)
             {
                 Plugin.GetLogger().LogError("Not enough arguments, required Depth");
@@ -33,7 +33,7 @@ namespace TroubleMaker.Client.Commands
                 return;
             }
 
-            if (args.Length > 2 && !int.TryParse(args[2], out depth))
+            if (args.Length > 2 && !int.TryParse(args[2], out points))
             {
                 Plugin.GetLogger().LogError($"Points ({args[2]}) is not a number");
                 return;
@@ -47,7 +47,7 @@ namespace TroubleMaker.Client.Commands
                 return;
             }
 
-            Spawn(go, depthF, radius, depth);
+            Spawn(go, depthF, radius, points);
         }
 
         private void Spawn(GameObject prefab, float depth, float radius, int points)
@@ -68,7 +68,7 @@ namespace TroubleMaker.Client.Commands
             for (int i = 0; i <= points; i++)
             {
                 float angle = i * interval;
-                Vector3 pos = RandomCircle(Vector3.zero, radius, angle);
+                Vector3 pos = PointOnCircle(Vector3.zero, radius, angle);
 
                 Plugin.GetLogger().LogInfo(pos);
                 for (float d = 1F; d <= Mathf.Abs(depth); d += 0.5F)
@@ -86,7 +86,7 @@ namespace TroubleMaker.Client.Commands
         /// <summary>
         /// Gives a point on a flat circle around center; angle 0 lies on +z, 90 on +x.
         /// </summary>
-        private Vector3 RandomCircle(Vector3 center, float radius, float ang)
+        private Vector3 PointOnCircle(Vector3 center, float radius, float ang)
         {
             Vector3 pos;
             pos.x = center.x + radius * Mathf.Sin((float)(ang * (System.Math.PI / 180)));
