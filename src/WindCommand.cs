@@ -31,10 +31,8 @@ namespace TroubleMaker.Client.Commands
                 return;
             }
 
-            // Factor to turn degrees into radians, pi / 180.
-            float deg = 0.0174532925f;
-            float x = Mathf.Sin(deg * angleF);
-            float y = Mathf.Cos(deg * angleF);
+            float x = Mathf.Sin(Mathf.Deg2Rad * angleF);
+            float y = Mathf.Cos(Mathf.Deg2Rad * angleF);
 
             EnvMan.instance.SetDebugWind(angleF, type);
         }
