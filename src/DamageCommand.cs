@@ -39,9 +39,8 @@ namespace TroubleMaker.Client.Commands
                 {
                     Plugin.GetLogger().LogInfo($"Killing {col.GetComponent<Character>().m_name}");
                     var ch = col.GetComponent<Character>();
-                    var health = ch.GetHealth();
                     // Health is set directly, so a negative damage value raises it instead.
-                    ch.SetHealth(health - damage);
+                    ch.SetHealth(ch.GetHealth() - damage);
                 }
             }
         }

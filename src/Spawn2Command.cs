@@ -153,9 +153,7 @@ namespace TroubleMaker.Client.Commands
 
             // Adds a random extra between 0 and the base height, so 15 becomes anything from 15 to
             // 30.
-            var r = UnityEngine.Random.Range(0, height);
-
-            height = height + r;
+            height += UnityEngine.Random.Range(0, height);
 
             Vector3 up = Vector3.up * height;
 

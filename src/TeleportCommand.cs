@@ -31,7 +31,7 @@ namespace TroubleMaker.Client.Commands
                 float z = float.Parse(args[1]);
 
                 Player player = Player.m_localPlayer;
-                if ((bool)player)
+                if (player)
                 {
                     // The y offset is 0, so the target keeps the player's current height.
                     Vector3 pos = new Vector3(x, 0, z);
