@@ -19,20 +19,20 @@ namespace TroubleMaker.Client.Commands
                 return;
             }
 
-            if (!System.Single.TryParse(args[1], out float result))
+            if (!System.Single.TryParse(args[1], out float amount))
             {
                 Plugin.GetLogger().LogError($"Value ({args[1]}) is not a number");
                 return;
             }
             // The enum parse only checks the name. The raise call gets the lowercased text, not
             // the parsed value.
-            if (!System.Enum.TryParse(args[0], out Skills.SkillType skillt))
+            if (!System.Enum.TryParse(args[0], out Skills.SkillType skillType))
             {
                 Plugin.GetLogger().LogError($"Value ({args[0]}) is not a valid Skill");
                 return;
             }
 
-            player.GetSkills().CheatRaiseSkill(args[0].ToLower(), result);
+            player.GetSkills().CheatRaiseSkill(args[0].ToLower(), amount);
         }
 
         
